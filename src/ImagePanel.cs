@@ -147,14 +147,13 @@ namespace OcarinaRoomEditor
 
         /// <summary>
         /// Rebuilds the unmagnified buffer and the scroll extent, then repaints. The old buffer is
-        /// disposed before it is replaced, so _backBuffer is never left null.
+        /// disposed just before the new one is assigned, so a paint that the scroll extent change
+        /// brings on still draws a live buffer, and _backBuffer is never left null.
         /// </summary>
         public void UpdateBackBuffer()
         {
             Graphics g = CreateGraphics();
             TextureBrush checkerBrush = new TextureBrush( global::OcarinaRoomEditor.Properties.Resources.checker_board );
-
-            _backBuffer.Dispose();
 
             if ( _image != null )
             {
@@ -180,6 +179,7 @@ namespace OcarinaRoomEditor
                 System.Diagnostics.Debug.Assert( size.Width > 0 );
                 System.Diagnostics.Debug.Assert( size.Height > 0 );
 
+                _backBuffer.Dispose();
                 _backBuffer = new Bitmap( size.Width, size.Height, PixelFormat.Format32bppPArgb );
                 g = Graphics.FromImage( _backBuffer );
                 g.Clear( Color.White );
@@ -197,6 +197,7 @@ namespace OcarinaRoomEditor
                 this.AutoScrollPosition = new Point( 0, 0 );
                 this.AutoScrollMinSize = this.ClientSize;
                 // Bitmap rejects a zero size, which a minimized or collapsed panel can report.
+                _backBuffer.Dispose();
                 _backBuffer = new Bitmap( Math.Max( 1, ClientSize.Width ), Math.Max( 1, ClientSize.Height ), PixelFormat.Format32bppPArgb );
                 g = Graphics.FromImage( _backBuffer );
                 g.Clear( Color.White );

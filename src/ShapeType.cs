@@ -1,0 +1,11 @@
+namespace OcarinaRoomEditor
+{
+    /// <summary>
+    /// The kinds of scalable shape that Shape draws.
+    /// </summary>
+    public enum ShapeType
+    {
+        Rectangle,
+        Triangle
+    }
+}
