@@ -61,6 +61,15 @@ namespace OcarinaRoomEditor
             return tiles;
         }
 
+        /// <summary>
+        /// The pixel position of a tile in the tileset.
+        /// </summary>
+        public Point TilePosition( int tile )
+        {
+            int columns = Tileset.Width / 16;
+            return new Point( tile % columns * 16, tile / columns * 16 );
+        }
+
         private void AddTiles( List<GMTile> tiles, int[,] layer, int lastTileId, int backgroundId, int depth )
         {
             for ( int y = 0; y < layer.GetLength( 1 ); y++ )
@@ -69,15 +78,15 @@ namespace OcarinaRoomEditor
                 {
                     if ( layer[x, y] != Empty )
                     {
-                        int columns = Tileset.Width / 16;
+                        Point position = TilePosition( layer[x, y] );
                         GMTile tile = new GMTile();
                         tile.X = x * 16;
                         tile.Y = y * 16;
                         tile.Width = 16;
                         tile.Height = 16;
                         tile.BackgroundId = backgroundId;
-                        tile.BackgroundX = layer[x, y] % columns * 16;
-                        tile.BackgroundY = layer[x, y] / columns * 16;
+                        tile.BackgroundX = position.X;
+                        tile.BackgroundY = position.Y;
                         tile.Depth = depth;
                         tile.Id = lastTileId + tiles.Count + 1;
                         tiles.Add( tile );
