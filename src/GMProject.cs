@@ -808,11 +808,12 @@ namespace OcarinaRoomEditor {
             oldEnd = _bytes.Count - 1;
             // Counts room slots including missing ones, so a new room takes the next slot id.
             _lastRoomId = roomCount;
-            // In the write pass the echoed room records are cut from _bytes and replaced by a
-            // count and the records in _rooms.
+            // In the write pass the echoed room records are cut from _bytes and replaced by the
+            // count of slots that WriteRooms writes, missing ones included, and the records in
+            // _rooms.
             if (_write) {
                 _bytes.RemoveRange(oldStart, oldEnd - oldStart);
-                WriteInt(_rooms.Count);
+                WriteInt(_overwrite ? _lastRoomId : _lastRoomId + 1);
                 WriteRooms();
                 return true;
             } else {

@@ -34,6 +34,7 @@ namespace OcarinaRoomEditor
             this.openTilesetMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.openRoomMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.saveRoomMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.exportMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.exitMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.viewMenu = new System.Windows.Forms.ToolStripMenuItem();
             this.checkerboardMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -70,6 +71,7 @@ namespace OcarinaRoomEditor
             this.openTilesetMenuItem,
             this.openRoomMenuItem,
             this.saveRoomMenuItem,
+            this.exportMenuItem,
             this.exitMenuItem} );
             this.fileMenu.Name = "fileMenu";
             this.fileMenu.Text = "&File";
@@ -97,6 +99,12 @@ namespace OcarinaRoomEditor
             this.saveRoomMenuItem.Name = "saveRoomMenuItem";
             this.saveRoomMenuItem.Text = "&Save room...";
             this.saveRoomMenuItem.Click += new System.EventHandler( this.saveRoomMenuItem_Click );
+            // 
+            // exportMenuItem
+            // 
+            this.exportMenuItem.Name = "exportMenuItem";
+            this.exportMenuItem.Text = "&Export to Game Maker...";
+            this.exportMenuItem.Click += new System.EventHandler( this.exportMenuItem_Click );
             // 
             // exitMenuItem
             // 
@@ -254,6 +262,7 @@ namespace OcarinaRoomEditor
         private System.Windows.Forms.ToolStripMenuItem openTilesetMenuItem;
         private System.Windows.Forms.ToolStripMenuItem openRoomMenuItem;
         private System.Windows.Forms.ToolStripMenuItem saveRoomMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem exportMenuItem;
         private System.Windows.Forms.ToolStripMenuItem exitMenuItem;
         private System.Windows.Forms.ToolStripMenuItem viewMenu;
         private System.Windows.Forms.ToolStripMenuItem checkerboardMenuItem;

@@ -280,6 +280,17 @@ namespace OcarinaRoomEditor
             }
         }
 
+        private void exportMenuItem_Click( object sender, EventArgs e )
+        {
+            using ( ExportForm exportForm = new ExportForm() )
+            {
+                if ( exportForm.OpenProject() )
+                {
+                    exportForm.ShowDialog( this );
+                }
+            }
+        }
+
         private void exitMenuItem_Click( object sender, EventArgs e )
         {
             Close();

@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Linq;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using OcarinaRoomEditor;
 using Xunit;
@@ -11,17 +10,9 @@ using Xunit;
 /// </summary>
 public class MainFormTests
 {
-    private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-
-    private static T Field<T>( MainForm form, string name )
-    {
-        return (T)typeof( MainForm ).GetField( name, Private ).GetValue( form );
-    }
-
     private static void Mouse( MainForm form, string panel, string handler, MouseButtons button, int x, int y )
     {
-        typeof( Control ).GetMethod( handler, Private )
-            .Invoke( Field<ImagePanel>( form, panel ), new object[] { new MouseEventArgs( button, 1, x, y, 0 ) } );
+        Private.Call( Private.Field<ImagePanel>( form, panel ), handler, new MouseEventArgs( button, 1, x, y, 0 ) );
     }
 
     private static void Click( MainForm form, string panel, MouseButtons button, int x, int y )
@@ -38,12 +29,12 @@ public class MainFormTests
             MainForm.LoadedRoom.Tileset = new Bitmap( 64, 48 );
             Click( form, "tilesetPanel", MouseButtons.Left, 20, 20 );
             Click( form, "roomPanel", MouseButtons.Left, 40, 20 );
-            Field<ComboBox>( form, "layerBox" ).SelectedIndex = 1;
+            Private.Field<ComboBox>( form, "layerBox" ).SelectedIndex = 1;
             Click( form, "tilesetPanel", MouseButtons.Left, 60, 40 );
             Mouse( form, "roomPanel", "OnMouseDown", MouseButtons.Left, 5, 50 );
             Mouse( form, "roomPanel", "OnMouseMove", MouseButtons.Left, 21, 50 );
             Click( form, "roomPanel", MouseButtons.Right, 21, 50 );
-            Field<ToolStripMenuItem>( form, "magnifyMenuItem" ).Checked = true;
+            Private.Field<ToolStripMenuItem>( form, "magnifyMenuItem" ).Checked = true;
             Click( form, "roomPanel", MouseButtons.Left, 100, 70 );
 
             Room room = MainForm.LoadedRoom;
@@ -66,7 +57,7 @@ public class MainFormTests
     {
         using ( MainForm form = new MainForm() )
         {
-            Field<ComboBox>( form, "modeBox" ).SelectedIndex = 1;
+            Private.Field<ComboBox>( form, "modeBox" ).SelectedIndex = 1;
             Mouse( form, "roomPanel", "OnMouseDown", MouseButtons.Left, 37, 21 );
             Mouse( form, "roomPanel", "OnMouseMove", MouseButtons.Left, 83, 70 );
             Mouse( form, "roomPanel", "OnMouseUp", MouseButtons.Left, 83, 70 );
@@ -75,7 +66,7 @@ public class MainFormTests
             Shape shape = Assert.Single( MainForm.LoadedRoom.Shapes );
             Assert.Equal( "Rectangle: 32, 16, 80, 64", shape.ToString() );
             Assert.Equal( new Point( 32, 64 ), shape.Points[3] );
-            Assert.Same( shape, Assert.Single( Field<ListBox>( form, "shapeList" ).Items.Cast<object>() ) );
+            Assert.Same( shape, Assert.Single( Private.Field<ListBox>( form, "shapeList" ).Items.Cast<object>() ) );
         }
     }
 
@@ -93,11 +84,11 @@ public class MainFormTests
             saved.LowerLayer[1, 2] = 1;
             saved.UpperLayer[3, 4] = 0;
             saved.Shapes.Add( new Shape( ShapeType.Triangle ) );
-            typeof( MainForm ).GetMethod( "SaveRoom", Private ).Invoke( form, new object[] { path } );
+            Private.Call( form, "SaveRoom", path );
         }
         using ( MainForm form = new MainForm() )
         {
-            typeof( MainForm ).GetMethod( "OpenRoom", Private ).Invoke( form, new object[] { path } );
+            Private.Call( form, "OpenRoom", path );
 
             Room opened = MainForm.LoadedRoom;
             Assert.Equal( new Size( saved.Width, saved.Height ), new Size( opened.Width, opened.Height ) );
@@ -106,7 +97,7 @@ public class MainFormTests
             Assert.Equal( saved.LowerLayer, opened.LowerLayer );
             Assert.Equal( saved.UpperLayer, opened.UpperLayer );
             Assert.Equal( saved.Shapes[0].Points, Assert.Single( opened.Shapes ).Points );
-            Assert.Single( Field<ListBox>( form, "shapeList" ).Items );
+            Assert.Single( Private.Field<ListBox>( form, "shapeList" ).Items );
         }
         File.Delete( path );
     }
