@@ -80,7 +80,13 @@ namespace OcarinaRoomEditor
                     g.DrawPolygon( Pens.Red, shape.Points );
                 }
             }
+            // A drag redraws the room at every move, so the view it replaces goes at once.
+            Bitmap old = roomPanel.Image;
             roomPanel.Image = view;
+            if ( old != null )
+            {
+                old.Dispose();
+            }
         }
 
         private void DrawLayer( Graphics g, int[,] layer )
