@@ -19,10 +19,10 @@ namespace OcarinaRoomEditor {
         public int BackgroundColor { get; set; }
         public bool DrawBackgroundColor { get; set; }
         public string CreationCode { get; set; } = "";
-        public GMParallax[] Parallaxs { get; set; } = new GMParallax[8];
+        public GMParallax[] Parallaxs { get; } = new GMParallax[8];
         public bool EnableViews { get; set; }
-        public GMView[] Views { get; set; } = new GMView[8];
-        public List<GMInstance> Instances { get; set; } = new List<GMInstance>();
+        public GMView[] Views { get; } = new GMView[8];
+        public List<GMInstance> Instances { get; } = new List<GMInstance>();
         public List<GMTile> Tiles { get; set; } = new List<GMTile>();
         public bool RememberWindowSize { get; set; }
         public int EditorWidth { get; set; }

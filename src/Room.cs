@@ -16,17 +16,17 @@ namespace OcarinaRoomEditor
         /// </summary>
         public const int Empty = -1;
 
-        public int Width { get; set; }
-        public int Height { get; set; }
+        public int Width { get; }
+        public int Height { get; }
         public Color RoomColor { get; set; }
         public Bitmap Tileset { get; set; }
         /// <summary>
         /// Tile numbers by column, then row. Tile n of the tileset counts its 16x16 cells left to
         /// right, then top to bottom.
         /// </summary>
-        public int[,] LowerLayer { get; set; }
-        public int[,] UpperLayer { get; set; }
-        public List<Shape> Shapes { get; set; }
+        public int[,] LowerLayer { get; }
+        public int[,] UpperLayer { get; }
+        public List<Shape> Shapes { get; }
 
         /// <summary>
         /// Constructs an empty room of the specified size in pixels, which are multiples of 16.
