@@ -192,8 +192,13 @@ namespace OcarinaRoomEditor
                 return;
             }
             int[,] layer = layerBox.SelectedIndex == 0 ? LoadedRoom.LowerLayer : LoadedRoom.UpperLayer;
-            layer[x, y] = button == MouseButtons.Left ? _tile : Room.Empty;
-            DrawRoom();
+            int tile = button == MouseButtons.Left ? _tile : Room.Empty;
+            // A drag moves many times within one cell; only a change is drawn.
+            if ( layer[x, y] != tile )
+            {
+                layer[x, y] = tile;
+                DrawRoom();
+            }
         }
 
         private void resetButton_Click( object sender, EventArgs e )
