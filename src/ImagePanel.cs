@@ -142,6 +142,7 @@ namespace OcarinaRoomEditor
         /// </summary>
         protected override void  OnResize( EventArgs eventargs )
         {
+            base.OnResize( eventargs );
             UpdateBackBuffer();
         }
 

@@ -31,6 +31,11 @@ public class ImagePanelTests
                 panel.Magnify = false;
                 panel.Image = new Bitmap( 300, 200 );
                 Assert.Equal( panel.ClientSize, panel.AutoScrollMinSize );
+
+                int resizes = 0;
+                panel.Resize += ( sender, e ) => resizes++;
+                form.ClientSize = new Size( 500, 400 );
+                Assert.True( resizes > 0 );
                 Application.DoEvents();
             }
         }
