@@ -154,7 +154,8 @@ namespace OcarinaRoomEditor
         public void UpdateBackBuffer()
         {
             Graphics g = CreateGraphics();
-            TextureBrush checkerBrush = new TextureBrush( global::OcarinaRoomEditor.Properties.Resources.checker_board );
+            Bitmap checkerBoard = global::OcarinaRoomEditor.Properties.Resources.checker_board;
+            TextureBrush checkerBrush = new TextureBrush( checkerBoard );
 
             if ( _image != null )
             {
@@ -210,6 +211,7 @@ namespace OcarinaRoomEditor
 
             g.Dispose();
             checkerBrush.Dispose();
+            checkerBoard.Dispose();
 
             Invalidate();
         }
@@ -406,6 +408,10 @@ namespace OcarinaRoomEditor
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                _backBuffer.Dispose();
             }
             base.Dispose(disposing);
         }
