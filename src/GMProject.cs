@@ -652,7 +652,10 @@ namespace OcarinaRoomEditor {
                         while (!done) {
                             int eventType = ReadInt();
                             if (eventType != -1) {
-                                ReadActions(); //event block
+                                if (!ReadActions()) { //event block
+                                    MessageBox.Show("Error loading actions.");
+                                    return false;
+                                }
                             } else {
                                 done = true;
                             }
