@@ -1318,7 +1318,7 @@ namespace OcarinaRoomEditor {
         }
         private void WriteString(string text) {
             WriteInt(text.Length);
-            byte[] bytes = new System.Text.ASCIIEncoding().GetBytes(text);
+            byte[] bytes = System.Text.Encoding.GetEncoding(28591).GetBytes(text);
             for (int i = 0; i < bytes.Length; i++) {
                 WriteByte(bytes[i]);
             }
