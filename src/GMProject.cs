@@ -516,8 +516,8 @@ namespace OcarinaRoomEditor {
                     ReadInt(); //backround room id
                     ReadInt(); //snap x
                     ReadInt(); //snap y
-                    int poinCount = ReadInt();
-                    for (int j = 0; j < poinCount; j++) {
+                    int pointCount = ReadInt();
+                    for (int j = 0; j < pointCount; j++) {
                         ReadDouble(); //position on path
                         ReadDouble(); //x
                         ReadDouble(); //y
@@ -852,8 +852,8 @@ namespace OcarinaRoomEditor {
                 }
                 ReadInt(); //who
                 ReadBool(); //relative
-                int argumentsCount2 = ReadInt();
-                for (int j = 0; j < argumentsCount2; j++) {
+                int argumentsCount = ReadInt();
+                for (int j = 0; j < argumentsCount; j++) {
                     if (a < argCount) {
                         ReadString();
                     } else {
@@ -995,23 +995,23 @@ namespace OcarinaRoomEditor {
         }
         /// <summary>
         /// Builds a byte permutation from the seed. Row 0 is the forward map used when writing and
-        /// row 1 is its inverse, used when reading. For seed 3328, _a = 6 + 78 = 84 and _b = 3328 /
-        /// 250 = 13.
+        /// row 1 is its inverse, used when reading. For seed 3328, step = 6 + 78 = 84 and offset =
+        /// 3328 / 250 = 13.
         /// </summary>
         private int[,] GenerateSwapTable(int seed) {
             int[,] swapTable = new int[2, 256];
-            int _a = 6 + seed % 250;
-            int _b = seed / 250;
+            int step = 6 + seed % 250;
+            int offset = seed / 250;
             for (int i = 0; i < 256; i++) {
                 swapTable[0, i] = i;
             }
             // 10000 neighbour swaps. index1 stays within 1..254, so a pair reaches at most 255 and
             // entry 0 never moves.
             for (int j = 1; j < 10001; j++) {
-                int index1 = 1 + (j * _a + _b) % 254;
-                int num2 = swapTable[0, index1];
+                int index1 = 1 + (j * step + offset) % 254;
+                int swap = swapTable[0, index1];
                 swapTable[0, index1] = swapTable[0, index1 + 1];
-                swapTable[0, index1 + 1] = num2;
+                swapTable[0, index1 + 1] = swap;
             }
             // Starts at 1 because entry 0 maps to itself, and row 1 already holds 0 there from
             // array initialisation.
@@ -1023,7 +1023,7 @@ namespace OcarinaRoomEditor {
 
         //writing
         public void WriteGMProject(string filePath, GMNode node, int backgroundId, int roomId, string name, int lowerDepth, int upperDepth, bool refactor) {
-            bool bg = false;
+            bool found = false;
             _writeNode = node;
 
             ReadGMProject(filePath);
@@ -1033,15 +1033,15 @@ namespace OcarinaRoomEditor {
             // fails here and nothing is written.
             foreach (GMBackground background in _backgrounds) {
                 if (background.Id == backgroundId) {
-                    bg = true;
+                    found = true;
                     break;
                 }
             }
-            if (!bg) {
+            if (!found) {
                 MessageBox.Show("The selected background does not exist within the project. Room export failed.");
                 return;
             }
-            bg = false;
+            found = false;
 
             // A room with a matching id is overwritten in place and keeps its other settings.
             // Otherwise a new room called name is added.
@@ -1058,11 +1058,11 @@ namespace OcarinaRoomEditor {
                     // GetGMTiles must return at least one tile, since the last tile's id becomes
                     // the new last tile id.
                     _lastTileId = room.Tiles[room.Tiles.Count - 1].Id;
-                    bg = true;
+                    found = true;
                     break;
                 }
             }
-            if (!bg) {
+            if (!found) {
                 _overwrite = false;
                 GMRoom newRoom = new GMRoom();
                 newRoom.Id = _lastRoomId;
@@ -1102,9 +1102,9 @@ namespace OcarinaRoomEditor {
                 if (_writeVersion == 701) {
                     _swapTable = null;
                     // The magic number and version are copied unchanged from the decoded output.
-                    List<byte> old = new List<byte>();
-                    old.AddRange(_bytes.GetRange(0, 4));//first int
-                    old.AddRange(_bytes.GetRange(4, 4));//second int
+                    List<byte> encoded = new List<byte>();
+                    encoded.AddRange(_bytes.GetRange(0, 4));//first int
+                    encoded.AddRange(_bytes.GetRange(4, 4));//second int
                     int int1Count = BitConverter.ToInt32(_bytes.GetRange(8, 4).ToArray(), 0);
                     int int2Count = BitConverter.ToInt32(_bytes.GetRange(12, 4).ToArray(), 0);
                     // Header length is five ints (magic, version, two counts and the seed, 20
@@ -1120,29 +1120,29 @@ namespace OcarinaRoomEditor {
                     int seed1Count = rnd.Next(3000) + 123;
                     int seed2Count = rnd.Next(3000) + 231;
                     int seedStart = seed1Count * 4 + seed2Count * 4 + 20;
-                    old.AddRange(BitConverter.GetBytes(seed1Count));//new seed count 1
-                    old.AddRange(BitConverter.GetBytes(seed2Count));//new seed count 2
+                    encoded.AddRange(BitConverter.GetBytes(seed1Count));//new seed count 1
+                    encoded.AddRange(BitConverter.GetBytes(seed2Count));//new seed count 2
                     while (seed1Count-- > 0) {
-                        old.AddRange(BitConverter.GetBytes(rnd.Next(3000)));//seed count 1
+                        encoded.AddRange(BitConverter.GetBytes(rnd.Next(3000)));//seed count 1
                     }
                     // The seed falls in 3328..28927, so it is never negative and SetSeed always
                     // builds a table.
                     int seed = rnd.Next(25600) + 3328;
-                    old.AddRange(BitConverter.GetBytes(seed));//real seed
+                    encoded.AddRange(BitConverter.GetBytes(seed));//real seed
                     SetSeed(seed);
                     while (seed2Count-- > 0) {
-                        old.AddRange(BitConverter.GetBytes(rnd.Next(3000)));//seed count 2
+                        encoded.AddRange(BitConverter.GetBytes(rnd.Next(3000)));//seed count 2
                     }
                     for (int i = 0; i < _bytes.Count; i++) {
                         // Encodes as swapTable[0, (byte + offset) & 255], the inverse of the
                         // decode in ReadByte. i + seedStart is the byte's offset in the new file,
                         // because the rewritten header is exactly seedStart bytes long.
                         int val = _swapTable[0, _bytes[i] + (i + seedStart) & 255];
-                        old.Add((byte)val);
+                        encoded.Add((byte)val);
                     }
                     _bytes.Clear();
                     _bytes = null;
-                    _bytes = old;
+                    _bytes = encoded;
                 }
                 try {
                     File.WriteAllBytes(filePath, _bytes.ToArray());
