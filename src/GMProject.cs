@@ -1053,8 +1053,7 @@ namespace OcarinaRoomEditor {
                     room.Height = MainForm.LoadedRoom.Height;
                     // Packs the colour as R in the low byte, then G and B, with a zero high byte.
                     // For example, R=0x10, G=0x20, B=0x30 gives 0x00302010, which is 3153936.
-                    int xback = BitConverter.ToInt32(new byte[] { MainForm.LoadedRoom.RoomColor.R, MainForm.LoadedRoom.RoomColor.G, MainForm.LoadedRoom.RoomColor.B, 0 }, 0);
-                    room.BackgroundColor = xback;
+                    room.BackgroundColor = BitConverter.ToInt32(new byte[] { MainForm.LoadedRoom.RoomColor.R, MainForm.LoadedRoom.RoomColor.G, MainForm.LoadedRoom.RoomColor.B, 0 }, 0);
                     // GetGMTiles must return at least one tile, since the last tile's id becomes
                     // the new last tile id.
                     _lastTileId = room.Tiles[room.Tiles.Count - 1].Id;
@@ -1069,8 +1068,7 @@ namespace OcarinaRoomEditor {
                 newRoom.Name = name;
                 newRoom.Width = MainForm.LoadedRoom.Width;
                 newRoom.Height = MainForm.LoadedRoom.Height;
-                int x = BitConverter.ToInt32(new byte[] { MainForm.LoadedRoom.RoomColor.R, MainForm.LoadedRoom.RoomColor.G, MainForm.LoadedRoom.RoomColor.B, 0 }, 0);
-                newRoom.BackgroundColor = x;
+                newRoom.BackgroundColor = BitConverter.ToInt32(new byte[] { MainForm.LoadedRoom.RoomColor.R, MainForm.LoadedRoom.RoomColor.G, MainForm.LoadedRoom.RoomColor.B, 0 }, 0);
                 newRoom.Tiles = MainForm.LoadedRoom.GetGMTiles(_lastTileId, backgroundId, lowerDepth, upperDepth);
                 _lastTileId = newRoom.Tiles[newRoom.Tiles.Count - 1].Id;
                 _rooms.Add(newRoom);
@@ -1137,11 +1135,9 @@ namespace OcarinaRoomEditor {
                         // Encodes as swapTable[0, (byte + offset) & 255], the inverse of the
                         // decode in ReadByte. i + seedStart is the byte's offset in the new file,
                         // because the rewritten header is exactly seedStart bytes long.
-                        int val = _swapTable[0, _bytes[i] + (i + seedStart) & 255];
-                        encoded.Add((byte)val);
+                        encoded.Add((byte)_swapTable[0, _bytes[i] + (i + seedStart) & 255]);
                     }
                     _bytes.Clear();
-                    _bytes = null;
                     _bytes = encoded;
                 }
                 try {
