@@ -70,10 +70,8 @@ namespace OcarinaRoomEditor
 
         protected override void OnPaint( PaintEventArgs e )
         {
-            Point position;
-            Rectangle screenRect;
-            position = new Point( -AutoScrollPosition.X, -AutoScrollPosition.Y );
-            screenRect = ClientRectangle;
+            Point position = new Point( -AutoScrollPosition.X, -AutoScrollPosition.Y );
+            Rectangle screenRect = ClientRectangle;
 
             e.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
 
@@ -289,17 +287,15 @@ namespace OcarinaRoomEditor
             // Then, draw themed borders on top
             if ( RenderWithVisualStyles() )
             {
-                int part = Win32.EP_EDITTEXT;
-
-                int Nstate;
+                int state;
 
                 if ( this.Enabled )
                 {
-                    Nstate = 1;
+                    state = Win32.ETS_NORMAL;
                 }
                 else
                 {
-                    Nstate = 4;
+                    state = 4;
                 }
 
                 Win32.RECT rect;
@@ -331,7 +327,7 @@ namespace OcarinaRoomEditor
                 }
 
                 // Draw background and border
-                Win32.DrawThemeBackground( hTheme, hDC, part, Nstate, ref rect,
+                Win32.DrawThemeBackground( hTheme, hDC, Win32.EP_EDITTEXT, state, ref rect,
                     IntPtr.Zero );
 
                 // Clean-up
