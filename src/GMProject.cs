@@ -1103,12 +1103,12 @@ namespace OcarinaRoomEditor {
                     List<byte> encoded = new List<byte>();
                     encoded.AddRange(_bytes.GetRange(0, 4));//first int
                     encoded.AddRange(_bytes.GetRange(4, 4));//second int
-                    int int1Count = BitConverter.ToInt32(_bytes.GetRange(8, 4).ToArray(), 0);
-                    int int2Count = BitConverter.ToInt32(_bytes.GetRange(12, 4).ToArray(), 0);
+                    int oldSeed1Count = BitConverter.ToInt32(_bytes.GetRange(8, 4).ToArray(), 0);
+                    int oldSeed2Count = BitConverter.ToInt32(_bytes.GetRange(12, 4).ToArray(), 0);
                     // Header length is five ints (magic, version, two counts and the seed, 20
                     // bytes) plus 4 bytes per filler int. With counts 123 and 231 this is 492 +
                     // 924 + 20 = 1436.
-                    int oldStart = int1Count * 4 + int2Count * 4 + 20;
+                    int oldStart = oldSeed1Count * 4 + oldSeed2Count * 4 + 20;
                     // Drops the old header so only the decoded body is left, starting right after
                     // the old seed.
                     _bytes.RemoveRange(0, oldStart); //remove seeds
